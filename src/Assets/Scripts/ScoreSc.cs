@@ -1,0 +1,54 @@
+using System;
+using UnityEngine;
+using UnityScript;
+using UnityScript.Lang;
+
+
+[Serializable]
+public class ScoreSc : MonoBehaviour
+{
+    public int GlobalScore;
+    public int SessionScore;
+    public int MaxScore;
+    public int subScore;
+    private int LastScore;
+    private TextMesh ScoreDisplay;
+    private TextMesh ScoreDisplayS;
+    public ScoreSc()
+    {
+        this.LastScore = -1;
+    }
+    public virtual void Start()
+    {
+        this.GlobalScore = PlayerPrefs.GetInt("Score");
+        this.MaxScore = PlayerPrefs.GetInt("MaxScore");
+        this.ScoreDisplay = (TextMesh) base.transform.FindChild("ScoreDisp").GetComponent(typeof(TextMesh));
+        this.ScoreDisplayS = (TextMesh) base.transform.FindChild("ScoreDispShadow").GetComponent(typeof(TextMesh));
+    }
+    public virtual void SaveScore()
+    {
+        PlayerPrefs.Save();
+        this.SessionScore = 0;
+        this.LastScore = -1;
+    }
+    public virtual void UpdateScore()
+    {
+        PlayerPrefs.SetInt("Score", (this.GlobalScore + this.SessionScore));
+        if (PlayerPrefs.GetInt("MaxScore") < this.SessionScore)
+        {
+            PlayerPrefs.SetInt("MaxScore", this.SessionScore);
+        }
+        this.GlobalScore = PlayerPrefs.GetInt("Score");
+        this.MaxScore = PlayerPrefs.GetInt("MaxScore");
+        this.subScore = this.SessionScore;
+    }
+    public virtual void Update()
+    {
+        if (this.LastScore != this.SessionScore)
+        {
+            this.LastScore = this.SessionScore;
+            this.ScoreDisplay.text = this.LastScore.ToString();
+            this.ScoreDisplayS.text = this.LastScore.ToString();
+        }
+    }
+}

@@ -1,0 +1,252 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class FartyBirdSc : MonoBehaviour
+{
+	public BirdData BD;
+	public Transform BDTransform;
+	public float JumpPower;
+	public float GravityPower;
+	private float BirdPos;
+	private float BirdInerthia;
+	public float AnimSpeed;
+	private float TrgRot;
+	private Material MyMat;
+	private int AnimCount;
+	private float AnimTimer;
+	public int AnimStatus;
+	public AnimationCurve Rotfactor;
+	public int BirdStatus = 3;
+	public bool BirdDead;
+	private SoundSc Sound;
+	private float iniPos;
+	private PauseSc Pause;
+	private Transform TTF;
+
+	public virtual void Start()
+	{
+		var viewport = Camera.main.ViewportToWorldPoint(new Vector3(0.275f, 0f, 0f));
+		var _this_transform_position = transform.position;
+		transform.position = _this_transform_position + new Vector3(viewport.x - _this_transform_position.x, 0f, 0f);
+		MyMat = transform.FindChild("Plane").renderer.material;
+		BirdPos = transform.localPosition.y;
+		iniPos = transform.localPosition.y;
+		Sound = (SoundSc)GameObject.Find("Main Camera").GetComponent(typeof(SoundSc));
+		Pause = (PauseSc)GameObject.Find("PauseMenu").GetComponent(typeof(PauseSc));
+		TTF = GameObject.Find("TapToFly").transform;
+	}
+
+	public virtual void OnCollisionEnter()
+	{
+		StartCoroutine(Death());
+	}
+
+	public virtual void LoadBird(int Trg)
+	{
+		if ((bool)BDTransform)
+		{
+			UnityEngine.Object.Destroy(BDTransform.gameObject);
+			BDTransform = null;
+		}
+		BDTransform = (Transform)Instantiate((Transform)Resources.Load("TilePack_" + Trg + "/BirdData", typeof(Transform)));
+		BDTransform.parent = transform;
+		BD = (BirdData)BDTransform.GetComponent(typeof(BirdData));
+		AnimCount = 0;
+	}
+
+	public virtual IEnumerator Death()
+	{
+		if (!BirdDead)
+		{
+			BirdInerthia = 0;
+			AnimStatus = 2;
+			BirdDead = true;
+			Sound.PlayDeath();
+			((ScoreSc)GameObject.Find("Score").GetComponent(typeof(ScoreSc))).UpdateScore();
+			((tempRestart)GameObject.Find("Restart").GetComponent(typeof(tempRestart))).AnimateWhiteSplash();
+			yield return new WaitForSeconds(0.75f);
+			((tempRestart)GameObject.Find("Restart").GetComponent(typeof(tempRestart))).CallDeathGui();
+		}
+	}
+
+	public virtual void Reset()
+	{
+		var viewport = Camera.main.ViewportToWorldPoint(new Vector3(0.275f, 0f, 0f));
+		var _this_transform_position = transform.position;
+		transform.position = _this_transform_position + new Vector3(viewport.x - _this_transform_position.x, 0f, 0f);
+		var _this_localPosition_position = iniPos;
+		var _this_transform_localPosition = transform.localPosition;
+		transform.localPosition = _this_transform_localPosition + new Vector3(0f, _this_localPosition_position - _this_transform_localPosition.y, 0f);
+		BirdPos = transform.localPosition.y;
+		BirdInerthia = 0;
+		BirdStatus = 2;
+		AnimStatus = 0;
+		BirdDead = false;
+		var rot = 0;
+		var _this_eulerAngles_rotation = transform.eulerAngles;
+		transform.eulerAngles = _this_eulerAngles_rotation + new Vector3(0f, 0f, rot - _this_eulerAngles_rotation.z);
+	}
+
+	public virtual void Update()
+	{
+		if (!Pause.pauseActive)
+		{
+			UpdateAnimathion();
+			UpdateY();
+			UpdateInput();
+			UpdateRotathion();
+		}
+		if (BirdStatus == 3)
+		{
+			var _this_transform_position = transform.position;
+			transform.position = _this_transform_position + new Vector3(-2f - _this_transform_position.x, 0f, 0f);
+		}
+		if (TTF.renderer.enabled && BirdStatus != 2)
+		{
+			TTF.renderer.enabled = false;
+		}
+		if (!TTF.renderer.enabled && BirdStatus == 2)
+		{
+			TTF.renderer.enabled = true;
+		}
+	}
+
+	public virtual void UpdateRotathion()
+	{
+		if (BirdStatus == 1)
+		{
+			if (BirdDead)
+			{
+				TrgRot = -90;
+				if (!(transform.localPosition.y <= -0.7f))
+				{
+					var _this_eulerAngles_rotation = Mathf.LerpAngle(transform.eulerAngles.z, TrgRot, Time.deltaTime * Rotfactor.Evaluate(BirdInerthia));
+					var _this_eulerAngles_rotation_1 = transform.eulerAngles;
+					transform.eulerAngles = _this_eulerAngles_rotation_1 + new Vector3(0f, 0f, _this_eulerAngles_rotation - _this_eulerAngles_rotation_1.z);
+				}
+			}
+			else if (!(BirdInerthia <= -0.015f))
+			{
+				TrgRot = 25;
+				if (AnimStatus != 0 && AnimStatus != 3)
+				{
+					AnimStatus = 0;
+				}
+				var _this_eulerAngles_rotation_2 = Mathf.LerpAngle(transform.eulerAngles.z, TrgRot, Time.deltaTime * 10);
+				var _this_eulerAngles_rotation_1_3 = transform.eulerAngles;
+				transform.eulerAngles = _this_eulerAngles_rotation_1_3 + new Vector3(0f, 0f, _this_eulerAngles_rotation_2 - _this_eulerAngles_rotation_1_3.z);
+			}
+			else
+			{
+				TrgRot = -90;
+				AnimStatus = 1;
+				var _this_eulerAngles_rotation_4 = Mathf.LerpAngle(transform.eulerAngles.z, TrgRot, Time.deltaTime * Rotfactor.Evaluate(BirdInerthia));
+				var _this_eulerAngles_rotation_1_5 = transform.eulerAngles;
+				transform.eulerAngles = _this_eulerAngles_rotation_1_5 + new Vector3(0f, 0f, _this_eulerAngles_rotation_4 - _this_eulerAngles_rotation_1_5.z);
+			}
+		}
+	}
+
+	public virtual void UpdateInput()
+	{
+		if (Input.GetButtonDown("Fire1") && !BirdDead && !Pause.PauseClick && BirdStatus != 3)
+		{
+			if (BirdStatus == 2)
+			{
+				BirdStatus = 1;
+			}
+			BirdInerthia = JumpPower * 0.01f;
+			if (UnityEngine.Random.Range(0, 16) < 1)
+			{
+				StartCoroutine(Sqeek());
+			}
+			else
+			{
+				Sound.PlayWing();
+			}
+		}
+	}
+
+	public virtual IEnumerator Sqeek()
+	{
+		AnimStatus = 3;
+		Sound.PlaySkweek();
+		yield return new WaitForSeconds(0.3f);
+		if (AnimStatus == 3)
+		{
+			AnimStatus = 2;
+		}
+	}
+
+	public virtual void UpdateY()
+	{
+		if (BirdStatus == 2)
+		{
+			var _this_transform_localPosition_position = Mathf.Lerp(transform.localPosition.y, Mathf.PingPong(Time.time * 0.2f, 0.1f) - 0.05f + 0.07f, Time.deltaTime * 3);
+			var _this_transform_localPosition_position_1 = transform.localPosition;
+			transform.localPosition = _this_transform_localPosition_position_1 + new Vector3(0f, _this_transform_localPosition_position - _this_transform_localPosition_position_1.y, 0f);
+		}
+		if (BirdStatus == 1)
+		{
+			BirdPos += BirdInerthia;
+			var _this_transform_localPosition_position = BirdPos;
+			var _this_transform_localPosition_position_1 = transform.localPosition;
+			transform.localPosition = _this_transform_localPosition_position_1 + new Vector3(0f, _this_transform_localPosition_position - _this_transform_localPosition_position_1.y, 0f);
+			BirdInerthia += Time.deltaTime * GravityPower;
+			BirdInerthia = Mathf.Clamp(BirdInerthia, -0.035f, 10f);
+		}
+		BirdPos = Mathf.Clamp(BirdPos, -0.72f, 1f);
+		var _this_transform_localPosition_position_2 = Mathf.Clamp(transform.localPosition.y, -0.72f, 1f);
+		var _this_transform_localPosition_position_1_3 = transform.localPosition;
+		transform.localPosition = _this_transform_localPosition_position_1_3 + new Vector3(0f, _this_transform_localPosition_position_2 - _this_transform_localPosition_position_1_3.y, 0f);
+		if (!(transform.localPosition.y >= -0.7f))
+		{
+			StartCoroutine(Death());
+		}
+	}
+
+	public virtual void UpdateAnimathion()
+	{
+		if (AnimStatus == 0 && !(Time.time <= AnimTimer))
+		{
+			AnimTimer = Time.time + AnimSpeed;
+			MyMat.SetTexture("_MainTex", BD.BistT[BD.AnimSequense[AnimCount]]);
+			AnimCount++;
+			if (AnimCount > BD.AnimSequense.Length - 1)
+			{
+				AnimCount = 0;
+			}
+		}
+		if (AnimStatus == 1)
+		{
+			int texture;
+			if (!(BirdInerthia >= -0.025f))
+			{
+				texture = 0;
+			}
+			else if (!(BirdInerthia >= -0.03f))
+			{
+				texture = 1;
+			}
+			else
+			{
+				texture = 2;
+			}
+			MyMat.SetTexture("_MainTex", BD.BistT[texture]);
+		}
+		if (AnimStatus == 2)
+		{
+			MyMat.SetTexture("_MainTex", BD.SubT[1]);
+		}
+		if (AnimStatus == 3)
+		{
+			MyMat.SetTexture("_MainTex", BD.SubT[0]);
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,43 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class FPSSC : MonoBehaviour
+{
+	public float updateInterval = 0.1f;
+	private float accum;
+	private int frames;
+	private float timeleft;
+
+	public virtual void Start()
+	{
+		if (!guiText)
+		{
+			print("FramesPerSecond needs a GUIText component!");
+			enabled = false;
+		}
+		else
+		{
+			timeleft = updateInterval;
+		}
+	}
+
+	public virtual void Update()
+	{
+		timeleft -= Time.deltaTime;
+		accum += Time.timeScale / Time.deltaTime;
+		frames++;
+		if (!(timeleft > 0))
+		{
+			guiText.text = RuntimeServices.op_Addition(string.Empty, (accum / frames).ToString("f2"));
+			timeleft = updateInterval;
+			accum = 0;
+			frames = 0;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
