@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -22,6 +23,9 @@ namespace UnityEngine
             go.transform.parent = null;
             go.Remove();
         }
+
+        public static Object[] FindObjectsOfType(Type type) => GameObject.all.Where(g => g.inScene && g.activeInHierarchy)
+            .SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
 
         // Copies the original's whole hierarchy, components and field values included, into the scene.
         public static Object Instantiate(Object original)
