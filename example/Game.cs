@@ -169,7 +169,7 @@ public static class Game
         return go;
     }
 
-    // Text labels, each with its shadow (NAMES) just behind it.
+    // Text labels, each with its shadow (the label's name and "S") just behind it.
     static (TextMesh[], TextMesh[]) Texts(Transform parent, params (string name, float x, float y, string text)[] labels)
     {
         TextMesh Label(string name, float x, float y, float z, string text)

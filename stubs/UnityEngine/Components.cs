@@ -64,7 +64,7 @@ namespace UnityEngine
     {
         public float orthographicSize = 1;
 
-        public static Camera main => GameObject.all.Find(g => g.inScene && g.activeInHierarchy && g.GetComponent<Camera>())?.GetComponent<Camera>();
+        public static Camera main => GameObject.all.Find(g => g.activeInHierarchy && g.GetComponent<Camera>())?.GetComponent<Camera>();
 
         float HalfWidth => orthographicSize * Screen.width / Screen.height;
 

@@ -159,8 +159,10 @@ namespace UnityEngine
 
         public static Object Load(string path) => assets.GetValueOrDefault(path);
 
-        public static Object Load(string path, Type systemTypeInstance) =>
-            Load(path) is GameObject prefab && typeof(Component).IsAssignableFrom(systemTypeInstance)
-                ? prefab.GetComponent(systemTypeInstance) : Load(path);
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            var asset = Load(path);
+            return asset is GameObject prefab && typeof(Component).IsAssignableFrom(systemTypeInstance) ? prefab.GetComponent(systemTypeInstance) : asset;
+        }
     }
 }

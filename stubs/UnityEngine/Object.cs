@@ -18,13 +18,19 @@ namespace UnityEngine
 
         public static void Destroy(Object o)
         {
-            if (o is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); return; }
+            if (o is Component c)
+            {
+                c.destroyed = true;
+                c.gameObject.components.Remove(c);
+                Engine.behaviours.Remove(c as MonoBehaviour);
+                return;
+            }
             var go = (GameObject)o;
             go.transform.parent = null;
             go.Remove();
         }
 
-        public static Object[] FindObjectsOfType(Type type) => GameObject.all.Where(g => g.inScene && g.activeInHierarchy)
+        public static Object[] FindObjectsOfType(Type type) => GameObject.all.Where(g => g.activeInHierarchy)
             .SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
 
         // Copies the original's whole hierarchy, components and field values included, into the scene.
@@ -54,7 +60,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public static GameObject Find(string name) => all.Find(g => g.inScene && g.name == name && g.activeInHierarchy);
+        public static GameObject Find(string name) => all.Find(g => g.name == name && g.activeInHierarchy);
 
         public void SetActive(bool value) => activeSelf = value;
 
@@ -72,11 +78,13 @@ namespace UnityEngine
             return c;
         }
 
-        // Takes this object and its children out of the scene (destroyed, or kept as a prefab).
+        // Takes this object and its children out of the scene and the player loop (destroyed, or kept as a prefab).
         internal void Remove(bool destroy = true)
         {
             inScene = false;
             destroyed = destroy;
+            all.Remove(this);
+            Engine.behaviours.RemoveAll(b => b.gameObject == this);
             foreach (var c in components) c.destroyed = destroy;
             foreach (var child in transform.children) child.gameObject.Remove(destroy);
         }
