@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript;
-using UnityScript.Lang;
-
 
 [Serializable]
 public class ScoreBtn : MonoBehaviour
