@@ -19,8 +19,8 @@ public class ScoreSc : MonoBehaviour
     {
         this.GlobalScore = PlayerPrefs.GetInt("Score");
         this.MaxScore = PlayerPrefs.GetInt("MaxScore");
-        this.ScoreDisplay = (TextMesh) base.transform.FindChild("ScoreDisp").GetComponent(typeof(TextMesh));
-        this.ScoreDisplayS = (TextMesh) base.transform.FindChild("ScoreDispShadow").GetComponent(typeof(TextMesh));
+        this.ScoreDisplay = base.transform.FindChild("ScoreDisp").GetComponent<TextMesh>();
+        this.ScoreDisplayS = base.transform.FindChild("ScoreDispShadow").GetComponent<TextMesh>();
     }
     public virtual void SaveScore()
     {

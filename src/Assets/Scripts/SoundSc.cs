@@ -25,10 +25,10 @@ public class SoundSc : MonoBehaviour
         {
             this.MusicOn = false;
         }
-        this.Audio = (AudioSource) base.transform.GetComponent(typeof(AudioSource));
-        this.Sound = (AudioSource) GameObject.Find("Sound").GetComponent(typeof(AudioSource));
-        this.SoundLoud = (AudioSource) GameObject.Find("Sound").GetComponent(typeof(AudioSource));
-        this.Bird = (FartyBirdSc) GameObject.Find("Bird").GetComponent(typeof(FartyBirdSc));
+        this.Audio = base.transform.GetComponent<AudioSource>();
+        this.Sound = GameObject.Find("Sound").GetComponent<AudioSource>();
+        this.SoundLoud = GameObject.Find("Sound").GetComponent<AudioSource>();
+        this.Bird = GameObject.Find("Bird").GetComponent<FartyBirdSc>();
     }
     public virtual void Update()
     {

@@ -11,7 +11,7 @@ public class TweeterBtn : MonoBehaviour
     public virtual void Start()
     {
         TwitterAndroid.init("TWITTER_CONSUMER_KEY", "TWITTER_CONSUMER_SECRET");
-        this.Score = (ScoreSc) GameObject.Find("Score").GetComponent(typeof(ScoreSc));
+        this.Score = GameObject.Find("Score").GetComponent<ScoreSc>();
     }
     public virtual void Update()
     {
@@ -50,7 +50,7 @@ public class TweeterBtn : MonoBehaviour
     }
     public virtual void Tweet()
     {
-        ((SoundSc) GameObject.Find("Main Camera").GetComponent(typeof(SoundSc))).PlaySkweek();
+        GameObject.Find("Main Camera").GetComponent<SoundSc>().PlaySkweek();
         string newState = "That was really hard, but I’ve just scored " + this.Score.subScore.ToString() + " points in #PixelWings! Try to beat me on Android http://pixelwings.example/hd";
         TwitterAndroid.postUpdate(newState);
     }

@@ -29,8 +29,8 @@ public class tempRestart : MonoBehaviour
     public tempRestart() {}
     public virtual void Start()
     {
-        this.Bird = (FartyBirdSc) GameObject.Find("Bird").GetComponent(typeof(FartyBirdSc));
-        this.Pool = (FartyPoolSc) GameObject.Find("Main Camera").GetComponent(typeof(FartyPoolSc));
+        this.Bird = GameObject.Find("Bird").GetComponent<FartyBirdSc>();
+        this.Pool = GameObject.Find("Main Camera").GetComponent<FartyPoolSc>();
         this.BlackPlate = base.transform.FindChild("BlackPlate").renderer;
         this.Medal = base.transform.FindChild("Medal").renderer;
         this.Rate = base.transform.FindChild("Rate").gameObject;
@@ -123,7 +123,7 @@ public class tempRestart : MonoBehaviour
         {
             this.ScoreDisplay[i].enabled = false;
         }
-        ScoreSc myScore = (ScoreSc) GameObject.Find("Score").GetComponent(typeof(ScoreSc));
+        ScoreSc myScore = GameObject.Find("Score").GetComponent<ScoreSc>();
         this.Text[1].text = myScore.MaxScore.ToString();
         this.TextS[1].text = myScore.MaxScore.ToString();
         this.Text[3].text = myScore.SessionScore.ToString();
@@ -224,7 +224,7 @@ public class tempRestart : MonoBehaviour
     {
         if (PlayGameServices.isSignedIn())
         {
-            int CurTrg = ((Mainmenu) GameObject.Find("MainMenu").GetComponent(typeof(Mainmenu))).CurrentChar;
+            int CurTrg = GameObject.Find("MainMenu").GetComponent<Mainmenu>().CurrentChar;
             string Log = null;
             if (CurTrg == 1)
             {
@@ -248,7 +248,7 @@ public class tempRestart : MonoBehaviour
     public virtual void GoToMainMenu()
     {
         this.CallDeathGuiOff();
-        ((Mainmenu) GameObject.Find("MainMenu").GetComponent(typeof(Mainmenu))).StartMenu();
+        GameObject.Find("MainMenu").GetComponent<Mainmenu>().StartMenu();
     }
     public virtual void CallRatePop(int TrgChar)
     {

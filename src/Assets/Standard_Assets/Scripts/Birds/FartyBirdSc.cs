@@ -33,8 +33,8 @@ public class FartyBirdSc : MonoBehaviour
 		MyMat = transform.FindChild("Plane").renderer.material;
 		BirdPos = transform.localPosition.y;
 		iniPos = transform.localPosition.y;
-		Sound = (SoundSc)GameObject.Find("Main Camera").GetComponent(typeof(SoundSc));
-		Pause = (PauseSc)GameObject.Find("PauseMenu").GetComponent(typeof(PauseSc));
+		Sound = GameObject.Find("Main Camera").GetComponent<SoundSc>();
+		Pause = GameObject.Find("PauseMenu").GetComponent<PauseSc>();
 		TTF = GameObject.Find("TapToFly").transform;
 	}
 
@@ -45,14 +45,14 @@ public class FartyBirdSc : MonoBehaviour
 
 	public virtual void LoadBird(int Trg)
 	{
-		if ((bool)BDTransform)
+		if (BDTransform)
 		{
 			UnityEngine.Object.Destroy(BDTransform.gameObject);
 			BDTransform = null;
 		}
 		BDTransform = (Transform)Instantiate((Transform)Resources.Load("TilePack_" + Trg + "/BirdData", typeof(Transform)));
 		BDTransform.parent = transform;
-		BD = (BirdData)BDTransform.GetComponent(typeof(BirdData));
+		BD = BDTransform.GetComponent<BirdData>();
 		AnimCount = 0;
 	}
 
@@ -64,10 +64,10 @@ public class FartyBirdSc : MonoBehaviour
 			AnimStatus = 2;
 			BirdDead = true;
 			Sound.PlayDeath();
-			((ScoreSc)GameObject.Find("Score").GetComponent(typeof(ScoreSc))).UpdateScore();
-			((tempRestart)GameObject.Find("Restart").GetComponent(typeof(tempRestart))).AnimateWhiteSplash();
+			GameObject.Find("Score").GetComponent<ScoreSc>().UpdateScore();
+			GameObject.Find("Restart").GetComponent<tempRestart>().AnimateWhiteSplash();
 			yield return new WaitForSeconds(0.75f);
-			((tempRestart)GameObject.Find("Restart").GetComponent(typeof(tempRestart))).CallDeathGui();
+			GameObject.Find("Restart").GetComponent<tempRestart>().CallDeathGui();
 		}
 	}
 

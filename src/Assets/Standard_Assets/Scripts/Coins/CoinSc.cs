@@ -17,9 +17,9 @@ public class CoinSc : MonoBehaviour
 	public virtual void Start()
 	{
 		MyMat = transform.renderer.material;
-		Score = (ScoreSc)GameObject.Find("Score").GetComponent(typeof(ScoreSc));
-		Sound = (SoundSc)GameObject.Find("Main Camera").GetComponent(typeof(SoundSc));
-		Bird = (FartyBirdSc)GameObject.Find("Bird").GetComponent(typeof(FartyBirdSc));
+		Score = GameObject.Find("Score").GetComponent<ScoreSc>();
+		Sound = GameObject.Find("Main Camera").GetComponent<SoundSc>();
+		Bird = GameObject.Find("Bird").GetComponent<FartyBirdSc>();
 	}
 
 	public virtual void Update()

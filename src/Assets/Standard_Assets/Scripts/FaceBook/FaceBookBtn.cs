@@ -11,7 +11,7 @@ public class FaceBookBtn : MonoBehaviour
 	public virtual void Start()
 	{
 		TwitterAndroid.init("TWITTER_CONSUMER_KEY", "TWITTER_CONSUMER_SECRET");
-		Score = (ScoreSc)GameObject.Find("Score").GetComponent(typeof(ScoreSc));
+		Score = GameObject.Find("Score").GetComponent<ScoreSc>();
 	}
 
 	public virtual void Update()
@@ -54,7 +54,7 @@ public class FaceBookBtn : MonoBehaviour
 
 	public virtual void Tweet()
 	{
-		((SoundSc)GameObject.Find("Main Camera").GetComponent(typeof(SoundSc))).PlaySkweek();
+		GameObject.Find("Main Camera").GetComponent<SoundSc>().PlaySkweek();
 		var _tmp0 = "Lol - ";
 		var _tmp1 = Score.subScore.ToString();
 		var str_1 = _tmp0 + _tmp1;
