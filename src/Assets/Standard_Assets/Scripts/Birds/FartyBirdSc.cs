@@ -28,8 +28,9 @@ public class FartyBirdSc : MonoBehaviour
 	public virtual void Start()
 	{
 		var viewport = Camera.main.ViewportToWorldPoint(new Vector3(0.275f, 0f, 0f));
-		var _this_transform_position = transform.position;
-		transform.position = _this_transform_position + new Vector3(viewport.x - _this_transform_position.x, 0f, 0f);
+		Vector3 pos = transform.position;
+		pos.x = viewport.x;
+		transform.position = pos;
 		MyMat = transform.FindChild("Plane").renderer.material;
 		BirdPos = transform.localPosition.y;
 		iniPos = transform.localPosition.y;
@@ -74,19 +75,20 @@ public class FartyBirdSc : MonoBehaviour
 	public virtual void Reset()
 	{
 		var viewport = Camera.main.ViewportToWorldPoint(new Vector3(0.275f, 0f, 0f));
-		var _this_transform_position = transform.position;
-		transform.position = _this_transform_position + new Vector3(viewport.x - _this_transform_position.x, 0f, 0f);
-		var _this_localPosition_position = iniPos;
-		var _this_transform_localPosition = transform.localPosition;
-		transform.localPosition = _this_transform_localPosition + new Vector3(0f, _this_localPosition_position - _this_transform_localPosition.y, 0f);
+		Vector3 pos = transform.position;
+		pos.x = viewport.x;
+		transform.position = pos;
+		Vector3 localPos = transform.localPosition;
+		localPos.y = iniPos;
+		transform.localPosition = localPos;
 		BirdPos = transform.localPosition.y;
 		BirdInerthia = 0;
 		BirdStatus = 2;
 		AnimStatus = 0;
 		BirdDead = false;
-		var rot = 0;
-		var _this_eulerAngles_rotation = transform.eulerAngles;
-		transform.eulerAngles = _this_eulerAngles_rotation + new Vector3(0f, 0f, rot - _this_eulerAngles_rotation.z);
+		Vector3 angles = transform.eulerAngles;
+		angles.z = 0;
+		transform.eulerAngles = angles;
 	}
 
 	public virtual void Update()
@@ -100,8 +102,9 @@ public class FartyBirdSc : MonoBehaviour
 		}
 		if (BirdStatus == 3)
 		{
-			var _this_transform_position = transform.position;
-			transform.position = _this_transform_position + new Vector3(-2f - _this_transform_position.x, 0f, 0f);
+			Vector3 pos = transform.position;
+			pos.x = -2f;
+			transform.position = pos;
 		}
 		if (TTF.renderer.enabled && BirdStatus != 2)
 		{
@@ -122,9 +125,9 @@ public class FartyBirdSc : MonoBehaviour
 				TrgRot = -90;
 				if (!(transform.localPosition.y <= -0.7f))
 				{
-					var _this_eulerAngles_rotation = Mathf.LerpAngle(transform.eulerAngles.z, TrgRot, Time.deltaTime * Rotfactor.Evaluate(BirdInerthia));
-					var _this_eulerAngles_rotation_1 = transform.eulerAngles;
-					transform.eulerAngles = _this_eulerAngles_rotation_1 + new Vector3(0f, 0f, _this_eulerAngles_rotation - _this_eulerAngles_rotation_1.z);
+					Vector3 angles = transform.eulerAngles;
+					angles.z = Mathf.LerpAngle(angles.z, TrgRot, Time.deltaTime * Rotfactor.Evaluate(BirdInerthia));
+					transform.eulerAngles = angles;
 				}
 			}
 			else if (!(BirdInerthia <= -0.015f))
@@ -134,17 +137,17 @@ public class FartyBirdSc : MonoBehaviour
 				{
 					AnimStatus = 0;
 				}
-				var _this_eulerAngles_rotation_2 = Mathf.LerpAngle(transform.eulerAngles.z, TrgRot, Time.deltaTime * 10);
-				var _this_eulerAngles_rotation_1_3 = transform.eulerAngles;
-				transform.eulerAngles = _this_eulerAngles_rotation_1_3 + new Vector3(0f, 0f, _this_eulerAngles_rotation_2 - _this_eulerAngles_rotation_1_3.z);
+				Vector3 angles = transform.eulerAngles;
+				angles.z = Mathf.LerpAngle(angles.z, TrgRot, Time.deltaTime * 10);
+				transform.eulerAngles = angles;
 			}
 			else
 			{
 				TrgRot = -90;
 				AnimStatus = 1;
-				var _this_eulerAngles_rotation_4 = Mathf.LerpAngle(transform.eulerAngles.z, TrgRot, Time.deltaTime * Rotfactor.Evaluate(BirdInerthia));
-				var _this_eulerAngles_rotation_1_5 = transform.eulerAngles;
-				transform.eulerAngles = _this_eulerAngles_rotation_1_5 + new Vector3(0f, 0f, _this_eulerAngles_rotation_4 - _this_eulerAngles_rotation_1_5.z);
+				Vector3 angles = transform.eulerAngles;
+				angles.z = Mathf.LerpAngle(angles.z, TrgRot, Time.deltaTime * Rotfactor.Evaluate(BirdInerthia));
+				transform.eulerAngles = angles;
 			}
 		}
 	}
@@ -184,23 +187,23 @@ public class FartyBirdSc : MonoBehaviour
 	{
 		if (BirdStatus == 2)
 		{
-			var _this_transform_localPosition_position = Mathf.Lerp(transform.localPosition.y, Mathf.PingPong(Time.time * 0.2f, 0.1f) - 0.05f + 0.07f, Time.deltaTime * 3);
-			var _this_transform_localPosition_position_1 = transform.localPosition;
-			transform.localPosition = _this_transform_localPosition_position_1 + new Vector3(0f, _this_transform_localPosition_position - _this_transform_localPosition_position_1.y, 0f);
+			Vector3 pos = transform.localPosition;
+			pos.y = Mathf.Lerp(pos.y, Mathf.PingPong(Time.time * 0.2f, 0.1f) - 0.05f + 0.07f, Time.deltaTime * 3);
+			transform.localPosition = pos;
 		}
 		if (BirdStatus == 1)
 		{
 			BirdPos += BirdInerthia;
-			var _this_transform_localPosition_position = BirdPos;
-			var _this_transform_localPosition_position_1 = transform.localPosition;
-			transform.localPosition = _this_transform_localPosition_position_1 + new Vector3(0f, _this_transform_localPosition_position - _this_transform_localPosition_position_1.y, 0f);
+			Vector3 pos = transform.localPosition;
+			pos.y = BirdPos;
+			transform.localPosition = pos;
 			BirdInerthia += Time.deltaTime * GravityPower;
 			BirdInerthia = Mathf.Clamp(BirdInerthia, -0.035f, 10f);
 		}
 		BirdPos = Mathf.Clamp(BirdPos, -0.72f, 1f);
-		var _this_transform_localPosition_position_2 = Mathf.Clamp(transform.localPosition.y, -0.72f, 1f);
-		var _this_transform_localPosition_position_1_3 = transform.localPosition;
-		transform.localPosition = _this_transform_localPosition_position_1_3 + new Vector3(0f, _this_transform_localPosition_position_2 - _this_transform_localPosition_position_1_3.y, 0f);
+		Vector3 clampedPos = transform.localPosition;
+		clampedPos.y = Mathf.Clamp(clampedPos.y, -0.72f, 1f);
+		transform.localPosition = clampedPos;
 		if (!(transform.localPosition.y >= -0.7f))
 		{
 			StartCoroutine(Death());

@@ -55,10 +55,8 @@ public class FaceBookBtn : MonoBehaviour
 	public virtual void Tweet()
 	{
 		GameObject.Find("Main Camera").GetComponent<SoundSc>().PlaySkweek();
-		var _tmp0 = "Lol - ";
-		var _tmp1 = Score.subScore.ToString();
-		var str_1 = _tmp0 + _tmp1;
-		TwitterAndroid.postUpdate(str_1);
+		string newState = "Lol - " + Score.subScore.ToString();
+		TwitterAndroid.postUpdate(newState);
 	}
 
 	public virtual void Main()

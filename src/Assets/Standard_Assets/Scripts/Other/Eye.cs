@@ -10,9 +10,9 @@ public class Eye : MonoBehaviour
 	public virtual void Start()
 	{
 		Bird = GameObject.Find("Bird").transform;
-		var _tmp0 = Bird.position.z;
-		var _this_transform_position = transform.position;
-		transform.position = _this_transform_position + new Vector3(0f, 0f, _tmp0 - _this_transform_position.z);
+		Vector3 pos = transform.position;
+		pos.z = Bird.position.z;
+		transform.position = pos;
 		InvokeRepeating("EyeLook", UnityEngine.Random.Range(0f, 1f), 0.3f);
 	}
 
@@ -20,9 +20,9 @@ public class Eye : MonoBehaviour
 	{
 		transform.LookAt(Bird);
 		MyEye.position = transform.TransformPoint(0f, 0f, 0.01f);
-		var _this_localPosition_position = -0.01f;
-		var _myEye_localPosition = MyEye.localPosition;
-		MyEye.localPosition = _myEye_localPosition + new Vector3(0f, 0f, _this_localPosition_position - _myEye_localPosition.z);
+		Vector3 eyePos = MyEye.localPosition;
+		eyePos.z = -0.01f;
+		MyEye.localPosition = eyePos;
 	}
 
 	public virtual void Main()
