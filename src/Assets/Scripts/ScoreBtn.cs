@@ -4,7 +4,6 @@ using UnityEngine;
 [Serializable]
 public class ScoreBtn : MonoBehaviour
 {
-    public ScoreBtn() {}
     public virtual void Start() {}
     public virtual void Update()
     {

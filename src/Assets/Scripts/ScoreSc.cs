@@ -8,13 +8,9 @@ public class ScoreSc : MonoBehaviour
     public int SessionScore;
     public int MaxScore;
     public int subScore;
-    private int LastScore;
+    private int LastScore = -1;
     private TextMesh ScoreDisplay;
     private TextMesh ScoreDisplayS;
-    public ScoreSc()
-    {
-        this.LastScore = -1;
-    }
     public virtual void Start()
     {
         this.GlobalScore = PlayerPrefs.GetInt("Score");

@@ -9,7 +9,6 @@ public class SoundSc : MonoBehaviour
     private AudioSource Audio;
     private AudioSource Sound;
     private AudioSource SoundLoud;
-    public SoundSc() {}
     public virtual void Start()
     {
         if (PlayerPrefs.GetInt("Music") == 0)

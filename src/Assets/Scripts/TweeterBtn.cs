@@ -7,7 +7,6 @@ public class TweeterBtn : MonoBehaviour
     private ScoreSc Score;
     private bool WaitForLogin;
     private float WaitTimer;
-    public TweeterBtn() {}
     public virtual void Start()
     {
         TwitterAndroid.init("TWITTER_CONSUMER_KEY", "TWITTER_CONSUMER_SECRET");

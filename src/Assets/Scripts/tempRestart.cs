@@ -26,7 +26,6 @@ public class tempRestart : MonoBehaviour
     public TextMesh[] RateText;
     public GameObject[] RateCharacter;
     private int CharToUnlock;
-    public tempRestart() {}
     public virtual void Start()
     {
         this.Bird = GameObject.Find("Bird").GetComponent<FartyBirdSc>();
@@ -182,7 +181,7 @@ public class tempRestart : MonoBehaviour
     {
         int PopTime = PlayerPrefs.GetInt("PopTime");
         int PlayTime = PlayerPrefs.GetInt("PlayTime");
-        int Diff=default(int);
+        int Diff = 0;
         if (PlayerPrefs.GetInt("Rated") == 1)
         {
             Diff = 10;

@@ -9,8 +9,4 @@ public class BirdData : MonoBehaviour
 	public int[] AnimSequense;
 	public AudioClip[] Sounds;
 	public AudioClip[] FartSounds;
-
-	public virtual void Main()
-	{
-	}
 }

@@ -248,8 +248,4 @@ public class FartyBirdSc : MonoBehaviour
 			MyMat.SetTexture("_MainTex", BD.SubT[0]);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

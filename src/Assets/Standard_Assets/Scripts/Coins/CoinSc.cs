@@ -81,8 +81,4 @@ public class CoinSc : MonoBehaviour
 			CheckAchivement();
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -58,8 +58,4 @@ public class FaceBookBtn : MonoBehaviour
 		string newState = "Lol - " + Score.subScore.ToString();
 		TwitterAndroid.postUpdate(newState);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

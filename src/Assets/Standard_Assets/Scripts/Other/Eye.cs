@@ -24,8 +24,4 @@ public class Eye : MonoBehaviour
 		eyePos.z = -0.01f;
 		MyEye.localPosition = eyePos;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

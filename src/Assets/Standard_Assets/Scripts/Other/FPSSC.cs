@@ -35,8 +35,4 @@ public class FPSSC : MonoBehaviour
 			frames = 0;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
