@@ -22,7 +22,7 @@ public class TweeterBtn : MonoBehaviour
         {
             base.collider.enabled = false;
         }
-        if (this.WaitForLogin && !(Time.time<=this.WaitTimer))
+        if (this.WaitForLogin && Time.time > this.WaitTimer)
         {
             this.WaitTimer = Time.time + 1;
             if (TwitterAndroid.isLoggedIn())

@@ -92,7 +92,7 @@ public class tempRestart : MonoBehaviour
             camPos = this.Campoint.position;
             camPos.y = shakeY;
             this.Campoint.position = camPos;
-            if (!(this.WhiteSplashAnim.length >= (Time.time-this.AnimTimer)))
+            if (this.WhiteSplashAnim.length < Time.time - this.AnimTimer)
             {
                 this.BackPlateAnimS = 0;
                 this.Campoint.position = this.ShakePoint;

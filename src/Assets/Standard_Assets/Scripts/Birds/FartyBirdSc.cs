@@ -123,14 +123,14 @@ public class FartyBirdSc : MonoBehaviour
 			if (BirdDead)
 			{
 				TrgRot = -90;
-				if (!(transform.localPosition.y <= -0.7f))
+				if (transform.localPosition.y > -0.7f)
 				{
 					Vector3 angles = transform.eulerAngles;
 					angles.z = Mathf.LerpAngle(angles.z, TrgRot, Time.deltaTime * Rotfactor.Evaluate(BirdInerthia));
 					transform.eulerAngles = angles;
 				}
 			}
-			else if (!(BirdInerthia <= -0.015f))
+			else if (BirdInerthia > -0.015f)
 			{
 				TrgRot = 25;
 				if (AnimStatus != 0 && AnimStatus != 3)
@@ -204,7 +204,7 @@ public class FartyBirdSc : MonoBehaviour
 		Vector3 clampedPos = transform.localPosition;
 		clampedPos.y = Mathf.Clamp(clampedPos.y, -0.72f, 1f);
 		transform.localPosition = clampedPos;
-		if (!(transform.localPosition.y >= -0.7f))
+		if (transform.localPosition.y < -0.7f)
 		{
 			StartCoroutine(Death());
 		}
@@ -212,7 +212,7 @@ public class FartyBirdSc : MonoBehaviour
 
 	public virtual void UpdateAnimathion()
 	{
-		if (AnimStatus == 0 && !(Time.time <= AnimTimer))
+		if (AnimStatus == 0 && Time.time > AnimTimer)
 		{
 			AnimTimer = Time.time + AnimSpeed;
 			MyMat.SetTexture("_MainTex", BD.BistT[BD.AnimSequense[AnimCount]]);
@@ -225,11 +225,11 @@ public class FartyBirdSc : MonoBehaviour
 		if (AnimStatus == 1)
 		{
 			int texture;
-			if (!(BirdInerthia >= -0.025f))
+			if (BirdInerthia < -0.025f)
 			{
 				texture = 0;
 			}
-			else if (!(BirdInerthia >= -0.03f))
+			else if (BirdInerthia < -0.03f)
 			{
 				texture = 1;
 			}

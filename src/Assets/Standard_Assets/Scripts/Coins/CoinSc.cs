@@ -32,7 +32,7 @@ public class CoinSc : MonoBehaviour
 		{
 			transform.renderer.enabled = false;
 		}
-		if (Active && !(AnimTimer >= Time.time))
+		if (Active && AnimTimer < Time.time)
 		{
 			AnimTimer = Time.time + AnimSpeed;
 			MyMat.SetTexture("_MainTex", Textures[AnimCount]);

@@ -24,7 +24,7 @@ public class FaceBookBtn : MonoBehaviour
 		{
 			collider.enabled = false;
 		}
-		if (WaitForLogin && !(WaitTimer >= Time.time))
+		if (WaitForLogin && WaitTimer < Time.time)
 		{
 			WaitTimer = Time.time + 1;
 			if (TwitterAndroid.isLoggedIn())

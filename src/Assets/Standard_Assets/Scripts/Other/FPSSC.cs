@@ -27,7 +27,7 @@ public class FPSSC : MonoBehaviour
 		timeleft -= Time.deltaTime;
 		accum += Time.timeScale / Time.deltaTime;
 		frames++;
-		if (!(timeleft > 0))
+		if (timeleft <= 0)
 		{
 			guiText.text = (accum / frames).ToString("f2");
 			timeleft = updateInterval;
