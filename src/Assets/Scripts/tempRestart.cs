@@ -224,24 +224,24 @@ public class tempRestart : MonoBehaviour
         if (PlayGameServices.isSignedIn())
         {
             int CurTrg = GameObject.Find("MainMenu").GetComponent<Mainmenu>().CurrentChar;
-            string Log = null;
+            string LeaderboardId = null;
             if (CurTrg == 1)
             {
-                Log = "LEADERBOARD_ID_CHAR_1";
+                LeaderboardId = "LEADERBOARD_ID_CHAR_1";
             }
             if (CurTrg == 2)
             {
-                Log = "LEADERBOARD_ID_CHAR_2";
+                LeaderboardId = "LEADERBOARD_ID_CHAR_2";
             }
             if (CurTrg == 3)
             {
-                Log = "LEADERBOARD_ID_CHAR_3";
+                LeaderboardId = "LEADERBOARD_ID_CHAR_3";
             }
             if (CurTrg == 4)
             {
-                Log = "LEADERBOARD_ID_CHAR_4";
+                LeaderboardId = "LEADERBOARD_ID_CHAR_4";
             }
-            PlayGameServices.submitScore(Log, SesScore);
+            PlayGameServices.submitScore(LeaderboardId, SesScore);
         }
     }
     public virtual void GoToMainMenu()
